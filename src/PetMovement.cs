@@ -133,12 +133,19 @@ public class PetMovement : MonoBehaviour
                 pointactivity = false;
             }
 
+            // With no shot ball in the scene the fetch command ends before it starts.
+            if (findball.activeSelf == true && pointactivity == true && GameObject.Find("Ball 1(Clone)") == null)
+            {
+                findball.SetActive(false);
+                pointactivity = false;
+            }
+
             if (findball.activeSelf == true)
             {
                 if (pointactivity == true)
                 {
-                    // The ball is found by its clone name, so it must exist and be active when the
-                    // command starts.
+                    // The ball is found by its clone name; the check above ends the command when
+                    // none is active.
                     ballpos = GameObject.Find("Ball 1(Clone)").gameObject;
 
                     nav.Resume();
@@ -211,7 +218,7 @@ public class PetMovement : MonoBehaviour
             // eatingtime starts at 30 on reaching the food; eating ends once it drops below 0.
             if (eat == true)
             {
-                if (eatingtime < 1)
+                if (eatingtime < 1 && audio.clip != eatendsound)
                 {
                     audio.Stop();
                     audio.clip = eatendsound;

@@ -70,6 +70,11 @@ public class ScaleButtons : MonoBehaviour
 
     public void ScaleDownButton()
     {
+        // Stops before the scale reaches zero, which would invert the model
+        if (pet.transform.localScale.x <= scalingSpeed)
+        {
+            return;
+        }
         pet.transform.localScale += new Vector3(-scalingSpeed, -scalingSpeed, -scalingSpeed); // Remove from scale
         scalemulti -= scalingSpeed * petmulti;
     }

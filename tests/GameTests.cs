@@ -27,8 +27,9 @@ public class GameTests
         Assert.Equal(1 + 3 * 0.219f, scene.scaleButtons.scalemulti, 4);
 
         scene.scaleButtons.ScaleDownButtonRepeat();
-        scene.Run(1);
+        scene.Run(4);
         Assert.True(scene.scaleButtons.scalemulti > 0);
+        Assert.True(scene.pet.transform.localScale.x > 0);
     }
 
     [Fact]

@@ -84,6 +84,10 @@ public class PetTests
     [Fact]
     public void Fetch_RunsToTheShotBallThenDestroysItAndWalksBack()
     {
+        Command(3);
+        Assert.False(scene.findball.activeSelf);
+        scene.Run(5);
+
         GameObject ball = ShootBall();
         Command(3);
         Assert.Equal(ball.transform.position, agent.destination);
