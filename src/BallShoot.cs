@@ -23,8 +23,7 @@ public class BallShoot : MonoBehaviour
     /// </summary>
     public void ShootBall()
     {
-        Rigidbody clone;
-        clone = (Rigidbody)Instantiate(rigid, transform.position, transform.rotation);
+        Instantiate(rigid, transform.position, transform.rotation);
 
         audio.Play();
     }
