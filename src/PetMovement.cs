@@ -45,7 +45,7 @@ public class PetMovement : MonoBehaviour
 
     GameObject shootbutton;
     public GameObject eventmanager;
-    ScaleButtons scalebutons;
+    ScaleButtons scalebuttons;
     public bool search;
 
     public float deep = 100;
@@ -66,7 +66,7 @@ public class PetMovement : MonoBehaviour
         // skips inactive objects.
         playerpos = GameObject.Find("PlayerPos").gameObject;
         shootbutton = GameObject.Find("ShootButton").gameObject;
-        scalebutons = eventmanager.GetComponent<ScaleButtons>();
+        scalebuttons = eventmanager.GetComponent<ScaleButtons>();
 
         // All command targets start hidden so no command runs until a button enables one.
         point1.SetActive(false);
@@ -110,7 +110,7 @@ public class PetMovement : MonoBehaviour
                 audio.Play();
 
                 // Example: walkspeed 3.5 with scalemulti 2 gives an agent speed of 7.
-                nav.speed = walkspeed * scalebutons.scalemulti;
+                nav.speed = walkspeed * scalebuttons.scalemulti;
                 // motionmulti scales the animator Speed: 0.5 when walking, 1 when running.
                 motionmulti = 0.5f;
                 nav.SetDestination(point1.transform.position);
@@ -127,7 +127,7 @@ public class PetMovement : MonoBehaviour
                 audio.clip = walksound;
                 audio.Play();
 
-                nav.speed = walkspeed * scalebutons.scalemulti;
+                nav.speed = walkspeed * scalebuttons.scalemulti;
                 motionmulti = 0.5f;
                 nav.SetDestination(point2.transform.position);
                 pointactivity = false;
@@ -156,7 +156,7 @@ public class PetMovement : MonoBehaviour
 
                     eat = false;
                     sleep = false;
-                    nav.speed = runspeed * scalebutons.scalemulti;
+                    nav.speed = runspeed * scalebuttons.scalemulti;
                     motionmulti = 1;
                     playerpos.SetActive(true);
                     search = true;
@@ -180,7 +180,7 @@ public class PetMovement : MonoBehaviour
                     audio.clip = walksound;
                     audio.Play();
 
-                    nav.speed = walkspeed * scalebutons.scalemulti;
+                    nav.speed = walkspeed * scalebuttons.scalemulti;
                     motionmulti = 0.5f;
                     playerpos.SetActive(true);
                     pointactivity = false;
@@ -205,7 +205,7 @@ public class PetMovement : MonoBehaviour
 
                     eat = false;
                     sleep = false;
-                    nav.speed = runspeed * scalebutons.scalemulti;
+                    nav.speed = runspeed * scalebuttons.scalemulti;
                     motionmulti = 1;
                     playerpos.SetActive(true);
                     pointactivity = false;
@@ -349,7 +349,7 @@ public class PetMovement : MonoBehaviour
 
                 audio.Stop();
 
-                nav.speed = walkspeed * scalebutons.scalemulti;
+                nav.speed = walkspeed * scalebuttons.scalemulti;
                 motionmulti = 0.5f;
                 nav.SetDestination(playerpos.transform.position);
                 search = false;
@@ -376,7 +376,7 @@ public class PetMovement : MonoBehaviour
 
             audio.Stop();
 
-            nav.speed = walkspeed * scalebutons.scalemulti;
+            nav.speed = walkspeed * scalebuttons.scalemulti;
             motionmulti = 0.5f;
 
             nav.SetDestination(playerpos.transform.position);
